@@ -61,7 +61,7 @@ public class LevelSelect : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		cLevels(lvl);
+		cLevels(currentLlv);
 		loadScreen.SetActive(false);
 	}
 
