@@ -50,8 +50,9 @@ public static class Host
 
 	static void Command(string[] words)
 	{
-		GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
-		if(target == null && (words[0] == "click" || words[0] == "place" || words[0] == "send" || words[0] == "show"))
+		bool named = words[0] == "click" || words[0] == "place" || words[0] == "send" || words[0] == "show";
+		GameObject target = named ? GameObject.Find(words[1]) : null;
+		if(named && target == null)
 		{
 			Console.WriteLine(words[1] + " is not shown");
 		}

@@ -1,4 +1,4 @@
-// Stands in for the StartApp ad SDK: it shows no ads, only says on the console where a banner would be, and takes no back press.
+// Stands in for the StartApp ad SDK: it shows no ads, only says on the console that ads started and where a banner would be, and takes no back press.
 using System;
 
 namespace StartApp

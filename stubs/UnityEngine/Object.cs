@@ -35,7 +35,7 @@ public class GameObject : Object
 {
 	internal static List<GameObject> scene = new List<GameObject>();
 	public string tag = "Untagged";
-	public bool activeSelf = true;
+	internal bool activeSelf = true;
 	public Transform transform;
 	internal List<Component> components = new List<Component>();
 
@@ -47,7 +47,7 @@ public class GameObject : Object
 	}
 
 	public GameObject gameObject => this;
-	public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+	internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 	public static GameObject Find(string name)
 	{
@@ -212,8 +212,8 @@ public class MonoBehaviour : Component
 public class Transform : Component
 {
 	public Vector3 position;
-	public Vector3 forward = new Vector3(0, 0, 1);
-	public Transform parent;
+	internal Vector3 forward = new Vector3(0, 0, 1);
+	internal Transform parent;
 	internal List<Transform> children = new List<Transform>();
 
 	public void SetParent(Transform parent)
@@ -271,7 +271,7 @@ public struct Vector3
 
 public class RequireComponent : Attribute
 {
-	public Type type;
+	internal Type type;
 
 	public RequireComponent(Type requiredComponent)
 	{
