@@ -174,6 +174,7 @@ public class LevelSelect : MonoBehaviour
 		else if(navBtnName == "Continue")
 		{
 			navBtnName = PlayerPrefs.GetInt("level").ToString();
+			PlayerPrefs.SetInt("currentLevel", lvl);
 		}
 		else if(navBtnName == "Back")
 		{

@@ -180,7 +180,8 @@ public class PlayerControls : MonoBehaviour
 		}
 
 		// A hit collider is enabled only while base layer 0 is in its named attack state, so hits
-		// count only during the swing.
+		// count only during the swing. Speed comes back in the first check's else, and every attack
+		// state holds the player still.
 		if(anim.GetCurrentAnimatorStateInfo(0).IsName("Attack_1"))
 		{
 			attacking[0].GetComponent<Collider>().enabled = true;
@@ -203,8 +204,6 @@ public class PlayerControls : MonoBehaviour
 		else
 		{
 			attacking[1].GetComponent<Collider>().enabled = false;
-			speed = updateSpeed;
-			rotationSpeed = updateRotationSpeed;
 		}
 
 		if(anim.GetCurrentAnimatorStateInfo(0).IsName("Attack_3"))
@@ -216,8 +215,6 @@ public class PlayerControls : MonoBehaviour
 		else
 		{
 			attacking[2].GetComponent<Collider>().enabled = false;
-			speed = updateSpeed;
-			rotationSpeed = updateRotationSpeed;
 		}
 
 		if(anim.GetCurrentAnimatorStateInfo(0).IsName("Attack_4"))
@@ -229,8 +226,6 @@ public class PlayerControls : MonoBehaviour
 		else
 		{
 			attacking[3].GetComponent<Collider>().enabled = false;
-			speed = updateSpeed;
-			rotationSpeed = updateRotationSpeed;
 		}
 
 		// Falling below y = -5 counts as death.

@@ -94,9 +94,12 @@ public class UIManager : MonoBehaviour
 	public void Win()
 	{
 		int lvl = PlayerPrefs.GetInt("level");
-		// Each win raises the unlocked count by one from its stored value, whichever level was
-		// played.
-		PlayerPrefs.SetInt("level", (lvl + 1) );
+		// Only a win at the highest unlocked level unlocks the next one; replaying an earlier
+		// level unlocks nothing.
+		if(currentLevel == lvl)
+		{
+			PlayerPrefs.SetInt("level", (lvl + 1) );
+		}
 		ShowBanner();
 		win.SetActive(true);
 		// The freeze waits two seconds of scaled time so the win can play out first.

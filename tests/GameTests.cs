@@ -70,10 +70,11 @@ public class GameTests
 	public void LevelSelectClampsToTheLastPageAndContinueAndBackLoadTheirScenes()
 	{
 		PlayerPrefs.SetInt("level", 101);
-		PlayerPrefs.SetInt("currentLevel", 101);
-		string output = Play("click Levels\nwait 2\nshow 100\nshow Next\nclick Back\nwait 2\nclick Levels\nwait 2\nclick Continue\nwait 2");
+		PlayerPrefs.SetInt("currentLevel", 95);
+		string output = Play("click Levels\nwait 2\nshow 100\nshow Next\nclick Back\nwait 2\nclick Levels\nwait 2\nclick Continue\nwait 2\nstatus");
 		Assert.Contains("100 at (0, 0, 0) clickable\nNext at (0, 0, 0) not clickable\n", output);
 		Assert.Equal(new[] { "scene main", "scene LevelSelect", "scene main", "scene LevelSelect", "scene 1" }, Lines(output, "scene "));
+		Assert.Contains("level 101, currentLevel 101,", output);
 	}
 
 	[Fact]
@@ -98,9 +99,9 @@ public class GameTests
 	[InlineData("Y", 4, "Idle")]
 	public void AttackPlaysItsEffectAndSoundAndHitsOnlyDuringItsStateThenCoolsDown(string key, int n, string again)
 	{
-		string output = Play(Continue + "key " + key + "\nwait 0.04\nshow Player\nshow Effect_" + n + "\nshow Hit_" + n + "\nwait 1\nshow Hit_" + n + "\nkey " + key + "\nwait 0.04\nshow Player");
+		string output = Play(Continue + "axis Vertical 1\nkey " + key + "\nwait 0.04\nshow Player\nshow Effect_" + n + "\nshow Hit_" + n + "\nwait 1\nshow Hit_" + n + "\nkey " + key + "\nwait 0.04\nshow Player");
 		string[] player = Lines(output, "Player at");
-		Assert.Contains("state Attack_" + n, player[0]);
+		Assert.StartsWith("Player at (0, 0, 0.2) collider on state Attack_" + n, player[0]);
 		Assert.EndsWith("plays", player[0]);
 		Assert.Contains("Effect_" + n + " at (0, 0, 0) plays\nHit_" + n + " at (0, 0, 0) collider on\nHit_" + n + " at (0, 0, 0) collider off\n", output);
 		Assert.Contains("state " + again + " ", player[1]);
@@ -169,12 +170,12 @@ public class GameTests
 	}
 
 	[Fact]
-	public void NextLevelDoesNothingWhenTheNextLevelIsNotUnlocked()
+	public void WinningAnEarlierLevelAgainUnlocksNothing()
 	{
-		PlayerPrefs.SetInt("level", 1);
-		PlayerPrefs.SetInt("currentLevel", 5);
-		string output = Play("click Levels\nwait 2\nclick Continue\nwait 2\nwait 60\nclick Next\nwait 0.1\nstatus");
-		Assert.Contains("active scene 1, time scale 1, level 2, currentLevel 5,", output);
+		PlayerPrefs.SetInt("level", 3);
+		string output = Play("click Levels\nwait 2\nclick 1\nwait 2\nwait 60\nstatus\nclick Next\nwait 0.1\nstatus");
+		Assert.Contains("active scene 1, time scale 1, level 3, currentLevel 1,", output);
+		Assert.Contains("active scene 2, time scale 1, level 3, currentLevel 2,", output);
 	}
 
 	[Fact]
