@@ -12,7 +12,7 @@ public class LevelSelect : MonoBehaviour
 	/// </summary>
 	GameObject[] btn = new GameObject[100];
 	int lvl;
-	int currentLlv;
+	int currentLevel;
 	int nav;
 	GameObject navPrev;
 	GameObject navNext;
@@ -34,7 +34,7 @@ public class LevelSelect : MonoBehaviour
 		loadingText = GameObject.Find("LoadScreen/LoadingText").GetComponent<Text>();
 
 		lvl = PlayerPrefs.GetInt("level");
-		currentLlv = PlayerPrefs.GetInt("currentLevel");
+		currentLevel = PlayerPrefs.GetInt("currentLevel");
 		GameObject.Find("CurrentLevel").GetComponent<Text>().text = "Level " + lvl.ToString();
 
 		// Every button is found while still active and then hidden. cLevels later shows pages
@@ -61,7 +61,7 @@ public class LevelSelect : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		cLevels(currentLlv);
+		cLevels(currentLevel);
 		loadScreen.SetActive(false);
 	}
 
@@ -189,13 +189,13 @@ public class LevelSelect : MonoBehaviour
 		if(load == "Prev")
 		{
 			// Pages step by ten levels, starting from the last played level.
-			currentLlv -= 10;
+			currentLevel -= 10;
 		}
 		else if(load == "Next")
 		{
-			currentLlv += 10;
+			currentLevel += 10;
 		}
-		cLevels(currentLlv);
+		cLevels(currentLevel);
 	}
 
 	public void LoadLevel(string level)

@@ -103,7 +103,7 @@ public class UIManager : MonoBehaviour
 		ShowBanner();
 		win.SetActive(true);
 		// The freeze waits two seconds of scaled time so the win can play out first.
-		StartCoroutine(WatForPause());
+		StartCoroutine(WaitForPause());
 	}
 
 	public void LevelMenu()
@@ -167,7 +167,7 @@ public class UIManager : MonoBehaviour
 		StartApp.StartAppWrapper.removeBanner(StartApp.StartAppWrapper.BannerPosition.BOTTOM);
 	}
 
-	IEnumerator WatForPause()
+	IEnumerator WaitForPause()
 	{
 		yield return new WaitForSeconds(2f);
 		Time.timeScale = 0;
