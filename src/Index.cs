@@ -40,8 +40,7 @@ public class Index : MonoBehaviour
 		// example, level 7 loads scene "2" and level 10 loads scene "5".
 		int lvl = PlayerPrefs.GetInt("level");
 
-		int result = 1;
-		result = lvl % 5;
+		int result = lvl % 5;
 
 		if(result == 0)
 		{

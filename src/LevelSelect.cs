@@ -168,7 +168,6 @@ public class LevelSelect : MonoBehaviour
 		int levelParse;
 		if(int.TryParse(navBtnName, out levelParse))
 		{
-			levelParse = int.Parse(navBtnName);
 			PlayerPrefs.SetInt("currentLevel", levelParse);
 		}
 		else if(navBtnName == "Continue")
@@ -207,7 +206,6 @@ public class LevelSelect : MonoBehaviour
 		// non-numeric names, which load by name below.
 		if(int.TryParse(level, out result))
 		{
-			result = int.Parse(level);
 			result = result % 5;
 			if(result == 0)
 			{

@@ -14,7 +14,7 @@ public class PowerUpManager : MonoBehaviour
 
 			StartCoroutine(DelayDestroy());
 			GameManager.health += 5;
-			GameManager gm = (GameObject.Find("GameManager")).GetComponent<GameManager>();
+			GameManager gm = GameObject.Find("GameManager").GetComponent<GameManager>();
 			gm.Spawn(0, 0, 1);
 			gameObject.GetComponent<Collider>().enabled = false;
 		}
