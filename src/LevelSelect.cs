@@ -49,10 +49,10 @@ public class LevelSelect : MonoBehaviour
 			// Only levels up to the unlocked "level" value lose their lock and become clickable.
 			if(c <= lvl)
 			{
-				GameObject.Find("Levels/Panel/" + c + "/Lock").gameObject.SetActive(false);
+				GameObject.Find("Levels/Panel/" + c + "/Lock").SetActive(false);
 				btn[i].GetComponent<Button>().interactable = true;
 			}
-			btn[i].gameObject.SetActive(false);
+			btn[i].SetActive(false);
 		}
 		navPrev = GameObject.Find("Levels/Prev");
 		navNext = GameObject.Find("Levels/Next");
@@ -150,12 +150,12 @@ public class LevelSelect : MonoBehaviour
 
 		for(int i = 0; i <= 99; i ++)
 		{
-			btn[i].gameObject.SetActive(false);
+			btn[i].SetActive(false);
 		}
 			
 		for(int i = min - 1; i <= max - 1; i ++)
 		{
-			btn[i].gameObject.SetActive(true);
+			btn[i].SetActive(true);
 		}
 	}
 

@@ -46,7 +46,6 @@ public class GameObject : Object
 		scene.Add(this);
 	}
 
-	public GameObject gameObject => this;
 	internal bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
 	public static GameObject Find(string name)
